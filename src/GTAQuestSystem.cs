@@ -259,7 +259,7 @@ public class GTAQuestSystem : MonoBehaviour
         // once.
         if (growProgress)
         {
-            _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest"));
+            _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest);
             questTimeStamp = Time.time;
         }
         if (OnQuestCompleted != null)

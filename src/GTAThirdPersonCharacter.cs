@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace UnityStandardAssets.Characters.ThirdPerson
+{
+    public class GTAThirdPersonCharacter : MonoBehaviour
+    {
+        public Weapon currentWeapon;
+    }
+}

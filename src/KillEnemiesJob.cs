@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class KillEnemiesJob : MonoBehaviour
+{
+    public int CountEnemes;
+}
