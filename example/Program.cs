@@ -22,8 +22,9 @@ public static class Program
         scene.Window.Show();
         Scene.Run(1f);
         Console.WriteLine("Window open, game paused: {0}, Double shown: {1}", Time.timeScale == 0f, scene.Window.RewardButton.activeSelf);
-        // The player presses Double.
+        // The player presses Double and watches the video.
         scene.Window.ClickDouble();
+        AdsManager.EndRewardedVideo();
         Console.WriteLine("After Double: {0} gold, {1} XP, game paused: {2}", PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("XP"), Time.timeScale == 0f);
         Console.WriteLine("Quest log:\n  " + string.Join("\n  ", QuestLogSystem.Instance.Entries));
     }

@@ -80,7 +80,7 @@ public class MissionCompleteWindow : MonoBehaviour
         else
         {
             AlertWindow.Show("not_connection");
+            Instance.Close();
         }
-        Instance.Close();
     }
 }

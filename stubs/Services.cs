@@ -1,4 +1,4 @@
-// Stand-ins for the game's ad and analytics services, not their SDKs: a ready rewarded video "plays" at once, and
+// Stand-ins for the game's ad and analytics services, not their SDKs: a ready rewarded video plays until EndRewardedVideo, and
 // analytics only records each event with its argument in Events.
 using System;
 using System.Collections.Generic;
@@ -19,12 +19,20 @@ public class AdsManager
         return InternetConnection;
     }
 
+    internal static Action reward;
+
     public void ShowRewardedVideo(Action onReward)
     {
         if (RewardedVideoReady)
         {
-            onReward();
+            reward = onReward;
         }
+    }
+
+    public static void EndRewardedVideo()
+    {
+        reward?.Invoke();
+        reward = null;
     }
 }
 

@@ -281,6 +281,7 @@ namespace UnityEngine
             Time.time = 0f;
             Time.timeScale = 1f;
             AdsManager.RewardedVideoReady = AdsManager.InternetConnection = true;
+            AdsManager.reward = null;
             MediatorUnityAnalytics.Events.Clear();
         }
     }

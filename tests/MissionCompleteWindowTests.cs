@@ -46,6 +46,8 @@ public class MissionCompleteWindowTests : SceneTest
         scene.Window.Show();
         Scene.Run(1f);
         scene.Window.ClickDouble();
+        Assert.Equal(connected, scene.Window && Time.timeScale == 0f);
+        AdsManager.EndRewardedVideo();
         Assert.Equal(connected ? new[] { 100, 50 } : new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("XP") });
         Assert.Equal(connected ? "+100" : null, scene.Money.text);
         Assert.Equal(connected ? null : "No internet connection", scene.Alert.messageText.text);
