@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 
 public class GTAQuestSystem : MonoBehaviour

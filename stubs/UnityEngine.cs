@@ -342,10 +342,3 @@ namespace UnityEngine.UI
         public string text;
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-    }
-}
