@@ -159,8 +159,7 @@ public class GTAQuestSystem : MonoBehaviour
     void AcceptIter()
     {
         // The stored quest is a template. From here on curQuest refers to the spawned copy.
-        curQuest =
-            (Instantiate(curQuest.transform, Vector3.zero, new Quaternion()) as Transform).GetComponent<BaseQuest>();
+        curQuest = Instantiate(curQuest.transform, Vector3.zero, new Quaternion()).GetComponent<BaseQuest>();
         string ddd = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1,
             curQuest.questType.ToString());
         // A sub quest is the only kind accepted while questIsReady is false.
@@ -201,8 +200,7 @@ public class GTAQuestSystem : MonoBehaviour
 				int i = PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest;
                 if (i < quests.Length)
                 {
-                    var q = quests[i];
-                    if (q.AutostartQuest == false)
+                    if (!quests[i].AutostartQuest)
                     {
                         PlayerPrefs.SetInt("CurQuest", PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest);
                         AchievementsManager.AddProgress("quests", _indexComplitedQuest);

@@ -4,10 +4,6 @@ using UnityStandardAssets.Characters.ThirdPerson;
 public class HideWeaponBtn : MonoBehaviour 
 {
 	CharInventory _characterInventory;
-	
-	public HideWeaponBtn()
-	{
-	}
 
 	void Start () 
 	{

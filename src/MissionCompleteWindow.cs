@@ -73,7 +73,6 @@ public class MissionCompleteWindow : MonoBehaviour
                 TakeMoneyUI.Instance.TakeNewMoney(GTAQuestSystem.curGoldAd);
                 AchievementsManager.AddXP(GTAQuestSystem.curXPAd);
                 Instance.Close();
-                return;
             });
         }
         else
