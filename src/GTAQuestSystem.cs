@@ -5,9 +5,9 @@ using UnityEngine;
 public class GTAQuestSystem : MonoBehaviour
 {
     private bool _curQuestAutostart;
-    private int _indexComplitedQuest;
-    private int _indexEscalateXP;
-    private int _indexEscalateGold;
+    private int _pendingQuests;
+    private int _pendingXP;
+    private int _pendingGold;
     private bool _doubleBonus;
 
     public BaseQuest[] quests;
@@ -73,17 +73,17 @@ public class GTAQuestSystem : MonoBehaviour
         questTimeStamp = Time.time;
         questIsReady = false;
       
-        _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest"));
+        _questInterval = GetQuestDelayTime(PlayerPrefs.GetInt("CurQuest"));
         InvokeRepeating("Work", 1f, 0.5f);
     }
 
-    float GetQuestDeleyTime(int index)
+    float GetQuestDelayTime(int index)
     {
         if (index > quests.Length - 1 || index < 0)
         {
             if (randomQuests != null && randomQuests.Length > 0)
             {
-                // The random quest drawn here only supplies the delay. PreperQuest draws again.
+                // The random quest drawn here only supplies the delay. PrepareQuest draws again.
                 BaseQuest randomQ = randomQuests[UnityEngine.Random.Range(0, randomQuests.Length)];
                 if (randomQ)
                 {
@@ -141,11 +141,11 @@ public class GTAQuestSystem : MonoBehaviour
         {
             if (!questIsReady && Time.time > questTimeStamp + _questInterval && FindObjectOfType<BaseQuest>() == null)
             {
-                PreperQuest();
+                PrepareQuest();
             }
             else if (Time.time < questTimeStamp + _questInterval - _subQuestTimeHide)
             {
-                PreperSubQuest();
+                PrepareSubQuest();
             }
         }
     }
@@ -160,7 +160,7 @@ public class GTAQuestSystem : MonoBehaviour
     {
         // The stored quest is a template. From here on curQuest refers to the spawned copy.
         curQuest = Instantiate(curQuest.transform, Vector3.zero, new Quaternion()).GetComponent<BaseQuest>();
-        string ddd = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1,
+        string questId = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1,
             curQuest.questType.ToString());
         // A sub quest is the only kind accepted while questIsReady is false.
         if (!questIsReady)
@@ -170,7 +170,7 @@ public class GTAQuestSystem : MonoBehaviour
        
         if (OnQuestStarted != null)
             OnQuestStarted.Invoke();
-        MediatorUnityAnalytics.QuestAccept(ddd);
+        MediatorUnityAnalytics.QuestAccept(questId);
     }
 
     public int GetProgerss()
@@ -182,7 +182,7 @@ public class GTAQuestSystem : MonoBehaviour
     {
         // Built before CurQuest changes, so analytics names the finished quest by its 1-based
         // number.
-        string ddd = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1,
+        string questId = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1,
             curQuest.questType.ToString());
         if (result)
         {
@@ -191,72 +191,72 @@ public class GTAQuestSystem : MonoBehaviour
                 // When the next story quest starts by itself, progress, XP and gold pile up in
                 // these counters and are only saved and paid once a quest that waits for the
                 // player is reached, or the story list runs out.
-                _indexComplitedQuest++;
-                _indexEscalateXP += curXPAd;
-                _indexEscalateGold += curGoldAd;
+                _pendingQuests++;
+                _pendingXP += curXPAd;
+                _pendingGold += curGoldAd;
 				// Example: CurQuest is 3 and quest 4 autostarts. Finishing 3 gives i = 4, so
 				// nothing is saved. Finishing 4 gives a counter of 2 and i = 5, so CurQuest
 				// becomes 5 and both rewards are paid together.
-				int i = PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest;
+				int i = PlayerPrefs.GetInt("CurQuest") + _pendingQuests;
                 if (i < quests.Length)
                 {
                     if (!quests[i].AutostartQuest)
                     {
-                        PlayerPrefs.SetInt("CurQuest", PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest);
-                        AchievementsManager.AddProgress("quests", _indexComplitedQuest);
-                        _indexComplitedQuest = 0;
-                        AchievementsManager.AddXP(_indexEscalateXP);
-                        _indexEscalateXP = 0;
+                        PlayerPrefs.SetInt("CurQuest", PlayerPrefs.GetInt("CurQuest") + _pendingQuests);
+                        AchievementsManager.AddProgress("quests", _pendingQuests);
+                        _pendingQuests = 0;
+                        AchievementsManager.AddXP(_pendingXP);
+                        _pendingXP = 0;
                         // Only gold is doubled, not XP. The bonus is used up by this payout.
                         int bonus = 1;
                         if (DoubleBonus)
                         {
                             bonus = 2;
                         }
-                        AchievementsManager.AddGold(bonus * _indexEscalateGold);
+                        AchievementsManager.AddGold(bonus * _pendingGold);
                         if (TakeMoneyUI.Instance != null)
                         {
-                            TakeMoneyUI.Instance.TakeNewMoney(bonus * _indexEscalateGold);
+                            TakeMoneyUI.Instance.TakeNewMoney(bonus * _pendingGold);
                         }
-                        _indexEscalateGold = 0;
+                        _pendingGold = 0;
                         DoubleBonus = false;
                     }
                 }
                 else
                 {
-                    PlayerPrefs.SetInt("CurQuest", PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest);
-                    AchievementsManager.AddProgress("quests", _indexComplitedQuest);
-                    _indexComplitedQuest = 0;
-                    AchievementsManager.AddXP(_indexEscalateXP);
+                    PlayerPrefs.SetInt("CurQuest", PlayerPrefs.GetInt("CurQuest") + _pendingQuests);
+                    AchievementsManager.AddProgress("quests", _pendingQuests);
+                    _pendingQuests = 0;
+                    AchievementsManager.AddXP(_pendingXP);
 					int bonus = 1;
 					if (DoubleBonus)
 					{
 						bonus = 2;
 					}
-					AchievementsManager.AddGold(bonus * _indexEscalateGold);
+					AchievementsManager.AddGold(bonus * _pendingGold);
                     if (TakeMoneyUI.Instance != null)
                     {
 
-                        TakeMoneyUI.Instance.TakeNewMoney(bonus * _indexEscalateGold);
+                        TakeMoneyUI.Instance.TakeNewMoney(bonus * _pendingGold);
                     }
-                    _indexEscalateXP = 0;
-                    _indexEscalateGold = 0;
+                    _pendingXP = 0;
+                    _pendingGold = 0;
                     DoubleBonus = false;
                 }
             }
-            MediatorUnityAnalytics.QuestComplete(ddd);
+            MediatorUnityAnalytics.QuestComplete(questId);
             QuestLogSystem.Instance.AddEntry(curQuestEndingText);
             QuestLogSystem.Instance.AddEntry(String.Format("{0}: {1}", XLocalization.Get("Quest completed"), curQuestName));
         }
         else
         {
-            MediatorUnityAnalytics.QuestFailed(ddd);
+            MediatorUnityAnalytics.QuestFailed(questId);
         }
         // Without progress the timestamp is not renewed, so the next main quest may be offered at
         // once.
         if (growProgress)
         {
-            _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest") + _indexComplitedQuest);
+            _questInterval = GetQuestDelayTime(PlayerPrefs.GetInt("CurQuest") + _pendingQuests);
             questTimeStamp = Time.time;
         }
         if (OnQuestCompleted != null)
@@ -267,38 +267,38 @@ public class GTAQuestSystem : MonoBehaviour
         questIsReady = false;
     }
 
-    void PreperSubQuest()
+    void PrepareSubQuest()
     {
         InitPublicParamOfQuest(QuestList.GetRandomQuest("subQuestesGroup1_"), true);
     }
 
-    void PreperQuest()
+    void PrepareQuest()
     {
         questTimeStamp = Time.time;
-        int path;
-        if (_indexComplitedQuest > 0)
+        int index;
+        if (_pendingQuests > 0)
         {
             // Counts story quests already finished but not yet saved, so an autostart chain moves
             // on to the next quest.
-            path = _indexComplitedQuest + PlayerPrefs.GetInt("CurQuest");
+            index = _pendingQuests + PlayerPrefs.GetInt("CurQuest");
         }
         else
         {
-            path = PlayerPrefs.GetInt("CurQuest");
+            index = PlayerPrefs.GetInt("CurQuest");
         }
-        if (path > quests.Length - 1 && randomQuests != null && randomQuests.Length > 0)
+        if (index > quests.Length - 1 && randomQuests != null && randomQuests.Length > 0)
         {
             InitPublicParamOfQuest(randomQuests[UnityEngine.Random.Range(0, randomQuests.Length)]);
         }
         else
         {
             // This also returns when the list is done and there are no random quests.
-            if (quests == null || path < 0 || path > quests.Length - 1 || quests[path] == null)
+            if (quests == null || index < 0 || index > quests.Length - 1 || quests[index] == null)
             {
                 return;
             }
 
-            InitPublicParamOfQuest(quests[path]);
+            InitPublicParamOfQuest(quests[index]);
 
             if (_curQuestAutostart && questIsReady)
             {
