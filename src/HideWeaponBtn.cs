@@ -32,10 +32,10 @@ public class HideWeaponBtn : MonoBehaviour
 			return;
 		}
 
-		GTAThirdPersonCharacter destination = player.GetComponent<GTAThirdPersonCharacter> ();
+		GTAThirdPersonCharacter character = player.GetComponent<GTAThirdPersonCharacter> ();
 		// A loaded ranged weapon in hand leaves the button as it is, even when the inventory check
 		// failed.
-		if (destination.currentWeapon && destination.currentWeapon is RangedWeapon && destination.currentWeapon.WeaponAmmo > 0 ) 
+		if (character.currentWeapon && character.currentWeapon is RangedWeapon && character.currentWeapon.WeaponAmmo > 0 ) 
 		{
 			return;
 		}
@@ -59,8 +59,8 @@ public class HideWeaponBtn : MonoBehaviour
 		{
 			return;
 		}
-		GTAThirdPersonCharacter destination = player.GetComponent<GTAThirdPersonCharacter> ();
-		if(destination == null)
+		GTAThirdPersonCharacter character = player.GetComponent<GTAThirdPersonCharacter> ();
+		if(character == null)
 		{
 			return;
 		}
