@@ -73,17 +73,17 @@ public class GTAQuestSystem : MonoBehaviour
         questTimeStamp = Time.time;
         questIsReady = false;
       
-        _questInterval = GetQuestDelayTime(PlayerPrefs.GetInt("CurQuest"));
+        _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest"));
         InvokeRepeating("Work", 1f, 0.5f);
     }
 
-    float GetQuestDelayTime(int index)
+    float GetQuestDeleyTime(int index)
     {
         if (index > quests.Length - 1 || index < 0)
         {
             if (randomQuests != null && randomQuests.Length > 0)
             {
-                // The random quest drawn here only supplies the delay. PrepareQuest draws again.
+                // The random quest drawn here only supplies the delay. PreperQuest draws again.
                 BaseQuest randomQ = randomQuests[UnityEngine.Random.Range(0, randomQuests.Length)];
                 if (randomQ)
                 {
@@ -141,11 +141,11 @@ public class GTAQuestSystem : MonoBehaviour
         {
             if (!questIsReady && Time.time > questTimeStamp + _questInterval && FindObjectOfType<BaseQuest>() == null)
             {
-                PrepareQuest();
+                PreperQuest();
             }
             else if (Time.time < questTimeStamp + _questInterval - _subQuestTimeHide)
             {
-                PrepareSubQuest();
+                PreperSubQuest();
             }
         }
     }
@@ -256,7 +256,7 @@ public class GTAQuestSystem : MonoBehaviour
         // once.
         if (growProgress)
         {
-            _questInterval = GetQuestDelayTime(PlayerPrefs.GetInt("CurQuest") + _pendingQuests);
+            _questInterval = GetQuestDeleyTime(PlayerPrefs.GetInt("CurQuest") + _pendingQuests);
             questTimeStamp = Time.time;
         }
         if (OnQuestCompleted != null)
@@ -267,12 +267,12 @@ public class GTAQuestSystem : MonoBehaviour
         questIsReady = false;
     }
 
-    void PrepareSubQuest()
+    void PreperSubQuest()
     {
         InitPublicParamOfQuest(QuestList.GetRandomQuest("subQuestesGroup1_"), true);
     }
 
-    void PrepareQuest()
+    void PreperQuest()
     {
         questTimeStamp = Time.time;
         int index;
